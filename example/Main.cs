@@ -30,7 +30,8 @@ Frames("token enters the player");
 Send(s.player, "OnTriggerEnter", s.pipe);
 Frames("pipe enters the player");
 Send(s.player, "OnTriggerEnter", s.Obstacles()[1]);
-Frames("obstacle hits the player", 4);
+Frames("obstacle hits the player");
+Frames("frozen", 3);
 s.player.reActivate();
 Frames("continue", 2);
 Send(s.destroyer, "OnTriggerEnter", s.Obstacles()[0]);
@@ -69,7 +70,7 @@ public class TunnelScene
         obstacle.gameObject.AddComponent<Collider>();
         obstacle.numberOfSides = 6;
         obstacle.movementSpeed = 2f;
-        GameObject.Instantiate(obstacle.gameObject, new Vector3 { z = 4f }, Quaternion.identity);
+        GameObject.Instantiate(obstacle.gameObject, new Vector3 { z = 3f }, Quaternion.identity);
         Spawner spawner = Add<Spawner>();
         spawner.transform.position = new Vector3 { z = 40f };
         spawner.obstacle = obstacle.gameObject;
@@ -80,12 +81,12 @@ public class TunnelScene
 
     static AudioSource Sound(string name) => new GameObject(name).AddComponent<AudioSource>();
 
-    // Inactive until used, as a prefab.
     static GameObject Prefab(string name) => new GameObject(name) { activeSelf = false };
 
     public override string ToString() =>
-        $"track {Yaw(track.transform):F0}°, player {MathF.Atan2(player.transform.up.z, player.transform.up.y) * 180f / MathF.PI:F0}°, mesh {pipe.GetComponent<MeshFilter>().mesh.name}, " +
-        $"score {score.score}, tokens {score.tokens}, obstacles z {string.Join(" ", Obstacles().Select(o => o.position.z))}, " +
+        $"track {Yaw(track.transform):F0}°, player {MathF.Atan2(player.transform.up.z, player.transform.up.y) * 180f / MathF.PI:F0}°, " +
+        $"mesh {pipe.GetComponent<MeshFilter>().mesh.name}, score {score.score}, tokens {score.tokens}, " +
+        $"obstacles z {string.Join(" ", Obstacles().Select(o => o.position.z))}, " +
         $"end panel {endPanel.activeSelf}, steering {track.enabled}, particle {particle.activeSelf}, " +
         $"visible {player.GetComponent<Renderer>().enabled}, collider {player.GetComponent<Collider>().enabled}, " +
         $"game over {player.gameIsOver}, objects {Engine.objects.Count}";

@@ -125,7 +125,7 @@ public class Transform : Component
     public Vector3 forward => N.Vector3.Transform(N.Vector3.UnitZ, rotation);
 
     static N.Quaternion AngleAxis(Vector3 axis, float angle) =>
-        N.Quaternion.CreateFromAxisAngle(N.Vector3.Normalize(axis), angle * MathF.PI / 180f);
+        N.Quaternion.CreateFromAxisAngle(axis, angle * MathF.PI / 180f);
 
     public void Rotate(Vector3 axis, float angle) => rotation *= AngleAxis(axis, angle);
 

@@ -49,10 +49,10 @@ public class GameTests
         Assert.Equal(60f, obstacle.GetComponent<Obstacle>().rotationDegrees);
         Assert.Equal(MathF.Round(Yaw(obstacle) / 60f) * 60f, Yaw(obstacle), 2);
         Engine.Step(0.5f);
-        Assert.Equal(new Vector3 { z = 3f }, obstacle.position);
+        Assert.Equal(new Vector3 { z = 2f }, obstacle.position);
         Send(obstacle, "OnTriggerExit", s.pipe);
         Send(obstacle, "OnTriggerExit", s.player);
-        Assert.Contains("score 1, tokens 0, obstacles z 3 40,", $"{s}");
+        Assert.Contains("score 1, tokens 0, obstacles z 2 40,", $"{s}");
         Assert.Equal("sound: score", Said);
         Send(s.destroyer, "OnTriggerEnter", obstacle);
         Assert.Contains("obstacles z 40,", $"{s}");
@@ -75,11 +75,11 @@ public class GameTests
         Send(s.player, "OnTriggerEnter", s.pipe);
         Send(s.player, "OnTriggerEnter", s.Obstacles()[0]);
         Engine.Step(0.5f);
-        Assert.EndsWith("z 4, end panel True, steering False, particle False, visible False, collider False, game over True, objects 19", $"{s}");
+        Assert.EndsWith("z 3, end panel True, steering False, particle False, visible False, collider False, game over True, objects 19", $"{s}");
         Assert.Equal("sound: death\nad: asked for, none shown", Said);
         s.player.reActivate();
         Engine.Step(0.5f);
-        Assert.EndsWith("z 3, end panel True, steering True, particle True, visible True, collider True, game over False, objects 18", $"{s}");
+        Assert.EndsWith("z 2, end panel True, steering True, particle True, visible True, collider True, game over False, objects 18", $"{s}");
     }
 
     [Fact]
