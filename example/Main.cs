@@ -1,10 +1,10 @@
-// Plays the Unity editor's scene and physics; the game's scripts compute what is printed.
+// Plays the Unity editor's scene and physics.
 using System;
 using System.Linq;
 using UnityEngine;
 using static TunnelScene;
 
-TunnelScene s = new TunnelScene();
+TunnelScene s = new();
 
 void Frames(string what, int count = 1)
 {
@@ -14,7 +14,7 @@ void Frames(string what, int count = 1)
 
 Input.keys.Add(KeyCode.A);
 Frames("hold A", 2);
-Input.keys = new() { KeyCode.D };
+Input.keys = [KeyCode.D];
 Frames("hold D");
 Input.keys.Clear();
 Touch(TouchPhase.Began, 200f);
@@ -62,7 +62,7 @@ public class TunnelScene
         track.computerSpeed = 30f;
         track.movementSpeed = 2f;
         pipe.obstType = 1;
-        pipe.meshes1 = new[] { new Mesh { name = "pipe1a" }, new Mesh { name = "pipe1b" } };
+        pipe.meshes1 = [new Mesh { name = "pipe1a" }, new Mesh { name = "pipe1b" }];
         pipe.gameObject.AddComponent<MeshFilter>();
         pipe.gameObject.AddComponent<MeshCollider>();
         Obstacle obstacle = Add<Obstacle>("Obstacle");
@@ -98,6 +98,6 @@ public class TunnelScene
     public static void Send(Component to, string message, Component from) =>
         to.gameObject.SendMessage(message, from.GetComponent<Collider>());
 
-    public static void Touch(TouchPhase phase, float x) =>
-        Input.touches = new[] { new Touch { phase = phase, position = new Vector2 { x = x } } };
+    public static void Touch(TouchPhase phase, float x, int finger = 0) =>
+        Input.touches = [new Touch { phase = phase, position = new Vector2 { x = x }, fingerId = finger }];
 }

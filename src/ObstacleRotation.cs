@@ -30,7 +30,7 @@ public class ObstacleRotation : MonoBehaviour
                     initTouch = touch;
                 }
             }
-            else if (touch.phase == TouchPhase.Moved)
+            else if (touch.phase == TouchPhase.Moved && touching && touch.fingerId == initTouch.fingerId)
             {
                 // Pixel delta since the last Moved frame, because initTouch is reset to this touch
                 // after rotating.
@@ -39,7 +39,7 @@ public class ObstacleRotation : MonoBehaviour
                 transform.RotateAround(transform.position, transform.up, dist * movementSpeed * Time.deltaTime);
                 initTouch = touch;
             }
-            else if (touch.phase == TouchPhase.Ended)
+            else if (touch.phase == TouchPhase.Ended && touch.fingerId == initTouch.fingerId)
             {
                 initTouch = new Touch();
                 touching = false;

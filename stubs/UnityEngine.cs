@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: the members that src/ and its host call, and the engine's part.
+// Stand-in for the Unity engine: the members the game calls, and the engine's part.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -49,6 +49,7 @@ public struct Touch
 {
     public TouchPhase phase;
     public Vector2 position;
+    public int fingerId;
 }
 
 public static class Input

@@ -3,8 +3,8 @@ using System.IO;
 using UnityEngine;
 using Xunit;
 using static TunnelScene;
+using static UnityEngine.TouchPhase;
 
-// The engine is shared, so the tests stay in one class.
 public class GameTests
 {
     TunnelScene s;
@@ -14,8 +14,8 @@ public class GameTests
     {
         Engine.objects.Clear();
         Input.keys.Clear();
-        Input.touches = new Touch[0];
-        s = new TunnelScene();
+        Input.touches = [];
+        s = new();
         Console.SetOut(output);
         Engine.Step(0f);
     }
@@ -30,13 +30,13 @@ public class GameTests
         Engine.Step(0.5f);
         Assert.StartsWith("track 30°, player 45°,", $"{s}");
         Assert.Equal(-0.5f, s.track.transform.position.z, 3);
-        Input.keys = new() { KeyCode.D };
+        Input.keys = [KeyCode.D];
         Engine.Step(0.25f);
         Input.keys.Clear();
-        foreach ((TouchPhase phase, float x, int turn) in new[] { (TouchPhase.Began, 100f, 15), (TouchPhase.Moved, 90f, 20),
-            (TouchPhase.Began, 50f, 20), (TouchPhase.Moved, 80f, 25), (TouchPhase.Ended, 80f, 25), (TouchPhase.Moved, 10f, 20) })
+        foreach (var (phase, x, finger, turn) in new[] { (Began, 100f, 0, 15), (Moved, 90f, 0, 20), (Began, 50f, 1, 20),
+            (Moved, 80f, 0, 25), (Moved, 10f, 1, 25), (Ended, 10f, 1, 25), (Moved, 70f, 0, 30), (Ended, 70f, 0, 30), (Moved, 10f, 0, 30) })
         {
-            Touch(phase, x);
+            Touch(phase, x, finger);
             Engine.Step(0.25f);
             Assert.StartsWith($"track {turn}°", $"{s}");
         }
