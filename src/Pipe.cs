@@ -40,39 +40,35 @@ public class Pipe : MonoBehaviour
         {
             case 0:
 
-                MeshCollider col = GetComponent<MeshCollider>();
                 // Integer Range excludes the upper bound, so the index stays below Length.
                 Mesh randomMesh0 = meshes0[Random.Range(0, meshes0.Length)];
                 GetComponent<MeshFilter>().mesh = randomMesh0;
                 // Collider uses the same mesh so hits match what is drawn.
-                col.sharedMesh = randomMesh0;
+                GetComponent<MeshCollider>().sharedMesh = randomMesh0;
 
                 break;
 
             case 1:
 
-                MeshCollider col1 = GetComponent<MeshCollider>();
                 Mesh randomMesh1 = meshes1[Random.Range(0, meshes1.Length)];
                 GetComponent<MeshFilter>().mesh = randomMesh1;
-                col1.sharedMesh = randomMesh1;
+                GetComponent<MeshCollider>().sharedMesh = randomMesh1;
 
                 break;
 
             case 2:
 
-                MeshCollider col2 = GetComponent<MeshCollider>();
                 Mesh randomMesh2 = meshes2[Random.Range(0, meshes2.Length)];
                 GetComponent<MeshFilter>().mesh = randomMesh2;
-                col2.sharedMesh = randomMesh2;
+                GetComponent<MeshCollider>().sharedMesh = randomMesh2;
 
                 break;
 
             case 3:
 
-                MeshCollider col3 = GetComponent<MeshCollider>();
                 Mesh randomMesh3 = meshes3[Random.Range(0, meshes3.Length)];
                 GetComponent<MeshFilter>().mesh = randomMesh3;
-                col3.sharedMesh = randomMesh3;
+                GetComponent<MeshCollider>().sharedMesh = randomMesh3;
 
                 break;
         }
