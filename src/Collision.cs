@@ -82,7 +82,6 @@ public class Collision : MonoBehaviour
         basicParticle.SetActive(true);
         ObstacleRotation.instance.enabled = true;
 
-        basicParticle.SetActive(true);
         GetComponent<Renderer>().enabled = true;
         GetComponent<Collider>().enabled = true;
 
